@@ -1,0 +1,144 @@
+// The game's start, playing Unity's part: it builds the two scenes in code, runs frames of 0.1 s and passes on
+// what a player does, read a line at a time from standard input (a button's method, "drive SPEED", "wait SECONDS").
+using System;
+using System.Linq;
+using System.Numerics;
+using FluffyUnderware.Curvy.Controllers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+    public static bool quit;
+
+    public static void Main()
+    {
+        Open();
+        Application.quitting += () => quit = true;
+        for (string line; !quit && (line = Console.ReadLine()) != null;)
+        {
+            if (line.Trim() != "")
+            {
+                Console.WriteLine(Play(line));
+            }
+        }
+    }
+
+    // Opens the menu, scene 0, and runs its first frame.
+    public static void Open()
+    {
+        SceneManager.scenes = new() { ("MainMenu", Menu), ("Game", Game) };
+        SceneManager.LoadScene(0);
+        Engine.Step(0.1f);
+    }
+
+    // Plays one line of input and returns what the screen shows.
+    public static string Play(string line)
+    {
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var game = GameManager.Instance;
+        if (words[0] == "wait")
+        {
+            for (int i = 0; i < Math.Round(float.Parse(words[1]) / 0.1); i++)
+            {
+                Engine.Step(0.1f);
+            }
+            return Shown();
+        }
+        if (words[0] == "drive")
+        {
+            if (SceneManager.GetActiveScene().buildIndex == 1 && game.controller.activeSelf)
+            {
+                game.accelaration.value = float.Parse(words[1]);
+            }
+        }
+        else
+        {
+            var value = words.Length > 1 ? (object)int.Parse(words[1]) : null;
+            GameObject.scene.ToList().ForEach(o => o.SendMessage(words[0], value));
+        }
+        Engine.Step(0.1f);
+        return Shown();
+    }
+
+    static string Shown()
+    {
+        var bus = GameObject.scene.Find(o => o.name == "Bus");
+        var shown = GameObject.scene.Where(o => o.activeInHierarchy && o.transform.parent?.gameObject.name == "Canvas");
+        return (bus == null ? "" : $"bus z {bus.transform.position.Z:0.0} speed {bus.GetComponent<SplineController>().Speed}; ")
+            + "shown: " + string.Join(" ", shown.Select(o => o.name));
+    }
+
+    static GameObject Ui(string name, GameObject canvas, bool shown = true)
+    {
+        var ui = new GameObject(name, canvas);
+        ui.SetActive(shown);
+        return ui;
+    }
+
+    static void Menu()
+    {
+        var canvas = new GameObject("Canvas");
+        var menu = new GameObject("MainMenu").AddComponent<MainMenuScripts>();
+        menu.SoundOnBtn = Ui("SoundOn", canvas);
+        menu.SoundOffBtn = Ui("SoundOff", canvas);
+        menu.LevelSelectionMenu = Ui("LevelSelection", canvas, false);
+        menu.LevelButton = Enumerable.Range(0, 9).Select(i => Ui("Level" + i, canvas)).ToArray();
+        menu.LevelLock = Enumerable.Range(0, 9).Select(i => Ui("Lock" + i, canvas)).ToArray();
+        menu.loadingObj = Ui("Loading", canvas, false);
+        menu.Loadingstatus = menu.loadingObj.AddComponent<Image>();
+    }
+
+    static void Game()
+    {
+        var bus = new GameObject("Bus") { tag = "Finish" };
+        var player = bus.AddComponent<PlayerEnter>();
+        player.sc = bus.AddComponent<SplineController>();
+        bus.AddComponent<Collider>().radius = 1;
+        var mainCamera = new GameObject("MainCamera", bus) { tag = "MainCamera" };
+        mainCamera.AddComponent<Camera>();
+        new GameObject("DoorCamera", mainCamera).AddComponent<Camera>().enabled = false;
+        var canvas = new GameObject("Canvas");
+        var game = new GameObject("GameManager").AddComponent<GameManager>();
+        game.horn = bus.AddComponent<AudioSource>();
+        game.slowDownText = Ui("SlowDown", canvas, false);
+        game.slowDownText1 = Ui("SlowDownWater", canvas, false);
+        game.pickButton = Ui("DoorOpen", canvas, false);
+        game.doorClose = Ui("DoorClose", canvas, false);
+        game.controller = Ui("Controller", canvas);
+        game.accelaration = game.controller.AddComponent<Slider>();
+        game.accelaration.onValueChanged += value => player.sc.Speed = value;
+        game.GameOverMenu = Ui("GameOver", canvas, false);
+        game.LevelCompleteMenu = Ui("LevelComplete", canvas, false);
+        game.lm = Enumerable.Range(0, 9).Select(i => Level("Level" + i, bus.transform)).ToArray();
+    }
+
+    // A level's road: a warning zone and a stop with three passengers, then a hidden second part with a
+    // warning zone and the end.
+    static LevelManager Level(string name, Transform bus)
+    {
+        var road = Ui(name, null, false);
+        Zone("PickUp", road, 10, 2);
+        Zone("Pick", road, 60, 3);
+        foreach (var z in new[] { 58f, 60f, 62f })
+        {
+            var passenger = new GameObject("Passenger", road);
+            passenger.transform.position = new Vector3(6, 0, z);
+            passenger.AddComponent<Animator>();
+            passenger.AddComponent<Collider>().radius = 0.5f;
+            passenger.AddComponent<EnemyScripts>().target = bus;
+        }
+        var secondStop = Ui("SecondStop", road, false);
+        Zone("water", secondStop, 70, 2);
+        Zone("Respawn", secondStop, 120, 3);
+        return new LevelManager { mainObject = road, secondStop = new[] { secondStop } };
+    }
+
+    static void Zone(string tag, GameObject road, float z, float radius)
+    {
+        var zone = new GameObject(tag, road) { tag = tag };
+        zone.transform.position = new Vector3(0, 0, z);
+        zone.AddComponent<Collider>().radius = radius;
+    }
+}

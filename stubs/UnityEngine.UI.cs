@@ -1,0 +1,25 @@
+// Stand-in for the Unity UI parts that the game's scripts use: a slider and an image.
+using System;
+
+namespace UnityEngine.UI;
+
+public class Slider : Component
+{
+    float current;
+    public event Action<float> onValueChanged;
+
+    public float value
+    {
+        get => current;
+        set
+        {
+            current = value;
+            onValueChanged?.Invoke(value);
+        }
+    }
+}
+
+public class Image : Component
+{
+    public float fillAmount;
+}
