@@ -1,5 +1,4 @@
-// The game's start, playing Unity's part: it builds the two scenes in code, runs frames of 0.1 s and passes on
-// what a player does, read a line at a time from standard input (a button's method, "drive SPEED", "wait SECONDS").
+// The game's start, playing Unity's part: builds the scenes in code, runs frames and passes on a player's input.
 using System;
 using System.Linq;
 using System.Numerics;
@@ -25,7 +24,6 @@ public static class Host
         }
     }
 
-    // Opens the menu, scene 0, and runs its first frame.
     public static void Open()
     {
         SceneManager.scenes = new() { ("MainMenu", Menu), ("Game", Game) };
@@ -33,11 +31,10 @@ public static class Host
         Engine.Step(0.1f);
     }
 
-    // Plays one line of input and returns what the screen shows.
+    // Plays a line of input and returns what the screen shows.
     public static string Play(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        var game = GameManager.Instance;
         if (words[0] == "wait")
         {
             for (int i = 0; i < Math.Round(float.Parse(words[1]) / 0.1); i++)
@@ -48,9 +45,9 @@ public static class Host
         }
         if (words[0] == "drive")
         {
-            if (SceneManager.GetActiveScene().buildIndex == 1 && game.controller.activeSelf)
+            if (SceneManager.GetActiveScene().buildIndex == 1 && GameManager.Instance.controller.activeSelf)
             {
-                game.accelaration.value = float.Parse(words[1]);
+                GameManager.Instance.accelaration.value = float.Parse(words[1]);
             }
         }
         else
@@ -114,8 +111,7 @@ public static class Host
         game.lm = Enumerable.Range(0, 9).Select(i => Level("Level" + i, bus.transform)).ToArray();
     }
 
-    // A level's road: a warning zone and a stop with three passengers, then a hidden second part with a
-    // warning zone and the end.
+    // A warning, a stop with three passengers, then a hidden second part: a warning and the end.
     static LevelManager Level(string name, Transform bus)
     {
         var road = Ui(name, null, false);
