@@ -11,10 +11,11 @@ public static class Host
 {
     public static bool quit;
 
+    static Host() => Application.quitting += () => quit = true;
+
     public static void Main()
     {
         Open();
-        Application.quitting += () => quit = true;
         for (string line; !quit && (line = Console.ReadLine()) != null;)
         {
             if (line.Trim() != "")
