@@ -5,17 +5,11 @@ namespace UnityEngine.UI;
 
 public class Slider : Component
 {
-    float current;
     public event Action<float> onValueChanged;
 
     public float value
     {
-        get => current;
-        set
-        {
-            current = value;
-            onValueChanged?.Invoke(value);
-        }
+        set => onValueChanged?.Invoke(value);
     }
 }
 
