@@ -112,7 +112,7 @@ public static class Host
         game.lm = Enumerable.Range(0, 9).Select(i => Level("Level" + i, bus.transform)).ToArray();
     }
 
-    // A warning, a stop with three passengers, then a hidden second part: a warning and the end.
+    // A warning, a stop with three passengers, then a hidden part: a warning and the end.
     static LevelManager Level(string name, Transform bus)
     {
         var road = Ui(name, null, false);
