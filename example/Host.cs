@@ -1,4 +1,4 @@
-// The game's start, playing Unity's part: builds the scenes in code, runs frames and passes on a player's input.
+// The game's start, in Unity's place: builds the scenes in code, runs frames, passes on a player's input.
 using System;
 using System.Linq;
 using System.Numerics;
@@ -32,7 +32,7 @@ public static class Host
         Engine.Step(0.1f);
     }
 
-    // Plays a line of input and returns what the screen shows.
+    // Plays a line of input; returns what the screen shows.
     public static string Play(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -68,23 +68,23 @@ public static class Host
             + "shown: " + string.Join(" ", shown.Select(o => o.name));
     }
 
-    static GameObject Ui(string name, GameObject canvas, bool shown = true)
+    static GameObject Make(string name, GameObject parent, bool shown = true)
     {
-        var ui = new GameObject(name, canvas);
-        ui.SetActive(shown);
-        return ui;
+        var made = new GameObject(name, parent);
+        made.SetActive(shown);
+        return made;
     }
 
     static void Menu()
     {
         var canvas = new GameObject("Canvas");
         var menu = new GameObject("MainMenu").AddComponent<MainMenuScripts>();
-        menu.SoundOnBtn = Ui("SoundOn", canvas);
-        menu.SoundOffBtn = Ui("SoundOff", canvas);
-        menu.LevelSelectionMenu = Ui("LevelSelection", canvas, false);
-        menu.LevelButton = Enumerable.Range(0, 9).Select(i => Ui("Level" + i, canvas)).ToArray();
-        menu.LevelLock = Enumerable.Range(0, 9).Select(i => Ui("Lock" + i, canvas)).ToArray();
-        menu.loadingObj = Ui("Loading", canvas, false);
+        menu.SoundOnBtn = Make("SoundOn", canvas);
+        menu.SoundOffBtn = Make("SoundOff", canvas);
+        menu.LevelSelectionMenu = Make("LevelSelection", canvas, false);
+        menu.LevelButton = Enumerable.Range(0, 9).Select(i => Make("Level" + i, canvas)).ToArray();
+        menu.LevelLock = Enumerable.Range(0, 9).Select(i => Make("Lock" + i, canvas)).ToArray();
+        menu.loadingObj = Make("Loading", canvas, false);
         menu.Loadingstatus = menu.loadingObj.AddComponent<Image>();
     }
 
@@ -94,28 +94,28 @@ public static class Host
         var player = bus.AddComponent<PlayerEnter>();
         player.sc = bus.AddComponent<SplineController>();
         bus.AddComponent<Collider>().radius = 1;
-        var mainCamera = new GameObject("MainCamera", bus) { tag = "MainCamera" };
-        mainCamera.AddComponent<Camera>();
-        new GameObject("DoorCamera", mainCamera).AddComponent<Camera>().enabled = false;
+        var camera = new GameObject("MainCamera", bus) { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        new GameObject("DoorCamera", camera).AddComponent<Camera>().enabled = false;
         var canvas = new GameObject("Canvas");
         var game = new GameObject("GameManager").AddComponent<GameManager>();
         game.horn = bus.AddComponent<AudioSource>();
-        game.slowDownText = Ui("SlowDown", canvas, false);
-        game.slowDownText1 = Ui("SlowDownWater", canvas, false);
-        game.pickButton = Ui("DoorOpen", canvas, false);
-        game.doorClose = Ui("DoorClose", canvas, false);
-        game.controller = Ui("Controller", canvas);
+        game.slowDownText = Make("SlowDown", canvas, false);
+        game.slowDownText1 = Make("SlowDownWater", canvas, false);
+        game.pickButton = Make("DoorOpen", canvas, false);
+        game.doorClose = Make("DoorClose", canvas, false);
+        game.controller = Make("Controller", canvas);
         game.accelaration = game.controller.AddComponent<Slider>();
         game.accelaration.onValueChanged += value => player.sc.Speed = value;
-        game.GameOverMenu = Ui("GameOver", canvas, false);
-        game.LevelCompleteMenu = Ui("LevelComplete", canvas, false);
-        game.lm = Enumerable.Range(0, 9).Select(i => Level("Level" + i, bus.transform)).ToArray();
+        game.GameOverMenu = Make("GameOver", canvas, false);
+        game.LevelCompleteMenu = Make("LevelComplete", canvas, false);
+        game.lm = Enumerable.Range(0, 9).Select(i => Level(bus.transform)).ToArray();
     }
 
     // A warning, a stop with three passengers, then a hidden part: a warning and the end.
-    static LevelManager Level(string name, Transform bus)
+    static LevelManager Level(Transform bus)
     {
-        var road = Ui(name, null, false);
+        var road = Make("Road", null, false);
         Zone("PickUp", road, 10, 2);
         Zone("Pick", road, 60, 3);
         foreach (var z in new[] { 58f, 60f, 62f })
@@ -126,7 +126,7 @@ public static class Host
             passenger.AddComponent<Collider>().radius = 0.5f;
             passenger.AddComponent<EnemyScripts>().target = bus;
         }
-        var secondStop = Ui("SecondStop", road, false);
+        var secondStop = Make("SecondStop", road, false);
         Zone("water", secondStop, 70, 2);
         Zone("Respawn", secondStop, 120, 3);
         return new LevelManager { mainObject = road, secondStop = new[] { secondStop } };
