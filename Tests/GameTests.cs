@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The engine's state is static, so the tests share one class.
+// The engine's state is static: tests share one class.
 public class GameTests
 {
     readonly StringWriter output = new();
@@ -63,7 +63,7 @@ public class GameTests
         Assert.NotNull(Camera.main);
         Assert.EndsWith("shown: SlowDownWater Controller", Run("drive 10", "wait 5.9"));
         Assert.EndsWith("shown: Controller", Run("wait 0.2"));
-        Assert.EndsWith("shown: LevelComplete", Run("drive 0"));
+        Assert.EndsWith("shown: LevelComplete", Run("drive 0", "wait 1"));
         Assert.Equal(1, Count("interstitial"));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelNo"));
     }

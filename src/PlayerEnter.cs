@@ -39,6 +39,7 @@ public class PlayerEnter : MonoBehaviour {
             }
 		if (other.tag == "Respawn" && sc.Speed <= 0.01 && !GameManager.Instance.pickActive) {
 			GameManager.Instance.levelIntro++;
+                GameManager.Instance.pickActive = true;
                 GameManager.Instance.LevelComplete();
             }
         }
