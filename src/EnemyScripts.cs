@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class EnemyScripts : MonoBehaviour
 {
     public Transform target;
-    Animator player;
+    Animator animator;
     private Transform myTransform;
     public float moveSpeed = 3f;
     public int rotationSpeed = 3;
@@ -17,7 +17,7 @@ public class EnemyScripts : MonoBehaviour
 
 	void Start ()
     {
-        player = GetComponent<Animator>();
+        animator = GetComponent<Animator>();
 	}
 
 	void Update ()
@@ -25,7 +25,7 @@ public class EnemyScripts : MonoBehaviour
         // Passengers walk toward target only while the door is open.
         if (GameManager.Instance.doorOpen)
         {
-            player.SetTrigger("Walk");
+            animator.SetTrigger("Walk");
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
             myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
         }
